@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class BlockIndex 
+{
+    public int row;
+    public int col;
+}
