@@ -94,7 +94,7 @@ namespace UnityEngine
 
 		internal static void Add(GameObject go) { objects.Add(go); }
 
-		internal static List<GameObject> SceneObjects() { return objects.FindAll(go => !go.asset && !go.destroyed); }
+		public static List<GameObject> SceneObjects() { return objects.FindAll(go => !go.asset && !go.destroyed); }
 
 		static List<Component> Behaviours()
 		{
