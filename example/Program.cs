@@ -70,7 +70,7 @@ public static class Commands
 	// holds FILTER, identical lines counted once; a block's "Renderer" child is left out.
 	static string Show(string filter)
 	{
-		List<string> lines = new List<string> { Application.loadedLevelName };
+		List<string> lines = new List<string> { "scene " + Application.loadedLevelName };
 		foreach (GameObject go in Engine.SceneObjects())
 		{
 			if (!go.activeInHierarchy || go.transform.parent != null && go.transform.parent.GetComponent<BlockController>() != null) continue;

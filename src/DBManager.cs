@@ -18,6 +18,12 @@ public class DBManager : MonoBehaviour {
 		if (_instance == null) {
 			_instance = this;
 			DontDestroyOnLoad (this);
+			// The store is set up once a launch, in the first scene.
+			if (Application.platform == RuntimePlatform.Android) {
+				AndroidIAPManager.init ();
+			} else if (Application.platform == RuntimePlatform.IPhonePlayer) {
+				IOSIAPManager.init ();
+			}
 		} else {
 			if(this != _instance)
 			{

@@ -66,7 +66,7 @@ public class ShopController : MonoBehaviour {
 			PressedItemBomb();
 		}else if(id == 5)
 		{
-			PressedItemShovel();
+			PressedItemChisel();
 		}else if(id == 1000)
 		{
 			PressedItemMove();
