@@ -108,11 +108,16 @@ public static class Scenes
 			Add<UILabel>("lblStarTotal", button);
 			GameObject star = Add<Animator>("star", button).gameObject;
 			for (int j = 1; j <= 3; j++) Add<SpriteRenderer>("star" + j, star);
-			Add<Animator>("lock", button);
+			Add<Animator>("lock", button).SetBool("isLocked", true);
 		}
 		Add<UISprite>("imgCurrLevel", levels);
 		CloudController clouds = Add<CloudController>("CloudController");
-		for (int i = 1; i <= 10; i++) clouds.lsCloud.Add(Add<Animator>("Cloud" + i, clouds.gameObject).transform);
+		for (int i = 1; i <= 10; i++)
+		{
+			Animator cloud = Add<Animator>("Cloud" + i, clouds.gameObject);
+			cloud.SetBool("isLocked", true);
+			clouds.lsCloud.Add(cloud.transform);
+		}
 		MapAutoScale scale = Add<MapAutoScale>("Background");
 		scale.gameObject.AddComponent<UI2DSprite>().width = 768;
 		for (int i = 1; i <= 2; i++) scale.lsBackgroundScroll.Add(Add<UI2DSprite>("BackgroundScroll" + i, scale.gameObject));

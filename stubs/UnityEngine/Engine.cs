@@ -81,7 +81,11 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (GameObject go in objects) go.destroyed = true;
+			foreach (GameObject go in objects)
+			{
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			objects.Clear(); scenes.Clear(); routines.Clear(); doomed.Clear(); events.Clear(); loads.Clear(); Log.Clear();
 			pendingLevel = null;
 			Application.loadedLevelName = "";
@@ -220,8 +224,8 @@ namespace UnityEngine
 			obj.destroyed = true;
 			GameObject go = obj as GameObject;
 			Component c = obj as Component;
-			if (c != null) c.gameObject.components.Remove(c);
-			if (go == null) return;
+			if (!ReferenceEquals(c, null)) c.gameObject.components.Remove(c);
+			if (ReferenceEquals(go, null)) return;
 			objects.Remove(go);
 			go.transform.parent = null;
 			foreach (Component part in go.components) part.destroyed = true;
