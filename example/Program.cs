@@ -67,7 +67,7 @@ public static class Commands
 	}
 
 	// The scene, then each object a player would see (active, not scaled to nothing) by path, those whose line
-	// holds FILTER, identical lines counted once; a block's "Renderer" child is left out.
+	// holds FILTER, identical lines counted once; a block's "Renderer" child is left out; GameManager with its counts.
 	static string Show(string filter)
 	{
 		List<string> lines = new List<string> { "scene " + Application.loadedLevelName };
@@ -87,11 +87,14 @@ public static class Commands
 			UIButton button = go.GetComponent<UIButton>();
 			SpriteRenderer art = go.GetComponent<SpriteRenderer>();
 			BlockController block = go.GetComponent<BlockController>();
+			GameManager gm = go.GetComponent<GameManager>();
 			if (label != null) path += " text=\"" + label.text + "\"" + (label.enabled ? "" : " (disabled)");
 			if (sprite != null) path += " spriteName=" + sprite.spriteName;
 			if (art != null && art.sprite != null) path += " sprite=" + art.sprite.name;
 			if (button != null) path += " normalSprite=" + button.normalSprite + " isEnabled=" + button.isEnabled;
 			if (block != null) path += " type=" + block.type + " state=" + block.state + " row=" + block.row + " column=" + block.column + " at " + block.transform.localPosition;
+			if (gm != null) path += " " + gm.gameState + " " + gm.touchState + " moves=" + gm.movePerLevel + " score=" + gm.winScore + " gifts=" + gm.numGift
+				+ " items=" + gm.numItem1 + "," + gm.numItem2 + "," + gm.numItem3 + "," + gm.numItem4 + "," + gm.numItem5;
 			if (path.Contains(filter)) lines.Add(path);
 		}
 		StringBuilder sb = new StringBuilder();
