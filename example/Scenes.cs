@@ -59,7 +59,7 @@ public static class Scenes
 
 	static void MakeCamera(string name, string tag = "Untagged")
 	{
-		Add<Camera>(name).tag = tag;
+		Add<Camera>(name).gameObject.tag = tag;
 	}
 
 	static void Home()

@@ -296,14 +296,12 @@ public class JobTests : GameTest
 		Assert.Contains(Get<SpriteRenderer>("SkillMove").material.color, new[] { Color.red, Color.blue, Color.cyan, Color.gray, Color.white, Color.yellow });
 		BlockController b = At(0, 255);
 		BlockRender render = b.rTransform.GetComponent<BlockRender>();
-		render.SendMessage("SetupZOrder", null);
-		render.SendMessage("SetBlockTim", null);
-		render.SendMessage("ChangeToStatePhatSang2", null);
+		foreach (string animationEvent in new[] { "SetupZOrder", "SetBlockTim", "ChangeToStatePhatSang2" }) render.gameObject.SendMessage(animationEvent);
 		Assert.Equal(4, render.renderer.sortingOrder);
 		Assert.Equal(BlockTypes.kBlockTypeColorPurple, render.type);
 		Assert.Equal(22, b.animator.GetInteger("State"));
 		b.state = BlockState.kStateIdle;
-		render.SendMessage("SetBlockStateNormal", null);
+		render.gameObject.SendMessage("SetBlockStateNormal");
 		Assert.Equal(BlockState.kStateNormal, b.state);
 	}
 }

@@ -11,7 +11,6 @@ public class GooglePurchaseTemplate
 
 public class GoogleProductTemplate
 {
-	public string SKU;
 	public string price;
 }
 

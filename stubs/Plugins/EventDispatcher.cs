@@ -17,7 +17,6 @@ public class EventDispatcher : MonoBehaviour
 
 	public void addEventListener(string eventName, Action handler) { Listeners(eventName).Add(handler); }
 	public void addEventListener(string eventName, Action<CEvent> handler) { Listeners(eventName).Add(handler); }
-	public void removeEventListener(string eventName, Action handler) { Listeners(eventName).Remove(handler); }
 	public void removeEventListener(string eventName, Action<CEvent> handler) { Listeners(eventName).Remove(handler); }
 
 	protected void dispatch(string eventName, object data)

@@ -16,7 +16,7 @@ namespace SimpleSQL
 
 		SQLiteConnection connection;
 
-		public List<T> Query<T>(string query, params object[] args) where T : new()
+		public List<T> Query<T>(string query) where T : new()
 		{
 			if (connection == null)
 			{
@@ -25,7 +25,7 @@ namespace SimpleSQL
 				if (SQLitePCL.raw.sqlite3_exec(connection.Handle, script) != SQLitePCL.raw.SQLITE_OK)
 					throw new InvalidDataException(databaseFile + ": " + SQLitePCL.raw.sqlite3_errmsg(connection.Handle).utf8_to_string());
 			}
-			return connection.Query<T>(query, args);
+			return connection.Query<T>(query);
 		}
 
 		public void Close()
