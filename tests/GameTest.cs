@@ -38,6 +38,19 @@ public abstract class GameTest
 		return Gm;
 	}
 
+	protected static void ShopFromTheMap(RuntimePlatform platform)
+	{
+		Restart(platform);
+		Map();
+		Run("press MapController PressedShop", "frames 2");
+	}
+
+	// A pack bought through the shop's buttons, with the frames its answers take.
+	protected static void Buy(string tab, int pack)
+	{
+		Run("press ShopController " + tab, "press ShopController PressedPack" + pack, "press ShopController PressedBuy", "press ShopController PressedYESInConfirm", "frames 3");
+	}
+
 	protected static BlockController At(float x, float y)
 	{
 		return Gm.lsBlock.Find(b => b.transform.localPosition.x == x && b.transform.localPosition.y == y);

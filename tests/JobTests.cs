@@ -238,22 +238,15 @@ public class JobTests : GameTest
 		Assert.Equal("MapScene", Scene);
 	}
 
-	static void BuyHammerPack()
-	{
-		Run("press ShopController PressedItemHammer", "press ShopController PressedPack1", "press ShopController PressedBuy", "press ShopController PressedYESInConfirm", "frames 3");
-	}
-
 	[Fact]
 	public void J13_AnAndroidPurchaseIsAnsweredAndGrantedOnlyWhenPaid()
 	{
-		Restart(RuntimePlatform.Android);
-		Map();
-		Run("press MapController PressedShop", "frames 2");
-		BuyHammerPack();
+		ShopFromTheMap(RuntimePlatform.Android);
+		Buy("PressedItemHammer", 1);
 		Assert.True(Logged("Purchased Response: 1"));
 		Assert.Equal(0, PlayerPrefs.GetInt("NUMITEM1"));
 		AndroidInAppPurchaseManager.instance.AnswerPaidInTest(true);
-		BuyHammerPack();
+		Buy("PressedItemHammer", 1);
 		Assert.True(Logged("Consumed Response: 0"));
 		Assert.Equal(5, PlayerPrefs.GetInt("NUMITEM1"));
 	}
@@ -261,14 +254,12 @@ public class JobTests : GameTest
 	[Fact]
 	public void J14_AnIPhonePurchaseIsGrantedOnlyWhenPaid()
 	{
-		Restart(RuntimePlatform.IPhonePlayer);
-		Map();
-		Run("press MapController PressedShop", "frames 2");
-		BuyHammerPack();
+		ShopFromTheMap(RuntimePlatform.IPhonePlayer);
+		Buy("PressedItemHammer", 1);
 		Assert.True(Logged("Purchased Response: hammer_pack_1 Unpaid"));
 		Assert.Equal(0, PlayerPrefs.GetInt("NUMITEM1"));
 		IOSInAppPurchaseManager.instance.AnswerPaidInTest(true);
-		BuyHammerPack();
+		Buy("PressedItemHammer", 1);
 		Assert.Equal(5, PlayerPrefs.GetInt("NUMITEM1"));
 	}
 

@@ -347,18 +347,6 @@ public class RuleTests : GameTest
 
 	// AndroidIAPManager and IOSIAPManager
 
-	static void Buy(string tab, int pack)
-	{
-		Run("press ShopController " + tab, "press ShopController PressedPack" + pack, "press ShopController PressedBuy", "press ShopController PressedYESInConfirm", "frames 3");
-	}
-
-	static void ShopFromTheMap(RuntimePlatform platform)
-	{
-		Restart(platform);
-		Map();
-		Run("press MapController PressedShop", "frames 2");
-	}
-
 	[Theory]
 	[InlineData("PressedItemHammer", 3, 1, 15)]
 	[InlineData("PressedItemShovel", 1, 2, 5)]

@@ -196,8 +196,7 @@ namespace UnityEngine
 				if (!r.owner || !r.owner.gameObject.activeInHierarchy) { routines.Remove(r); continue; }
 				if ((r.wait is WaitForEndOfFrame) != endOfFrame) continue;
 				WaitForSeconds w = r.wait as WaitForSeconds;
-				AsyncOperation op = r.wait as AsyncOperation;
-				if ((w == null || Time.time >= w.until) && (op == null || op.isDone)) Advance(r);
+				if (w == null || Time.time >= w.until) Advance(r);
 			}
 		}
 
