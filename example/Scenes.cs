@@ -22,10 +22,9 @@ public static class Scenes
 		foreach (string name in colourBlocks) Block(name, -1, "Destroy", 1, "Destroy", 2, "Destroy", 4, "Destroy", 5, "Destroy", 3, "SetBlockStateNormal");
 		Block("Worm", -1, "Destroy", 1, "Destroy", 2, "Destroy", 4, "Destroy", 5, "Destroy", 3, "SetBlockStateNormal");
 		Block("LockBlock", -1, "DestroyBlockKhoa", 1, "DestroyBlockKhoa", 2, "DestroyBlockKhoa", 3, "DestroyBlockKhoa", 4, "DestroyBlockKhoa", 5, "DestroyBlockKhoa");
-		foreach (string name in new[] { "Frozen", "HardFrozen" }) Block(name, -1, "SwitchStateBang", 2, "DestroyBlockBang");
+		foreach (string name in new[] { "Frozen", "HardFrozen" }) Block(name, -1, "SwitchStateBang", 1, "DestroyBlockBang", 2, "DestroyBlockBang", 4, "DestroyBlockBang", 5, "DestroyBlockBang", 3, "SetBlockStateNormal");
 		for (int i = 1; i <= 4; i++) Block("Gift" + i, 23, "Destroy", 1, "Destroy", 2, "Destroy", 3, "Destroy", 4, "Destroy", 5, "Destroy");
-		Block("GrayStone");
-		Block("BlackStone");
+		foreach (string name in new[] { "GrayStone", "BlackStone" }) Block(name, 1, "Destroy", 2, "Destroy", 4, "Destroy", 5, "Destroy", 3, "SetBlockStateNormal");
 	}
 
 	// A block prefab: BlockController and an 85 by 85 collider on the root, a child "Renderer" whose animator

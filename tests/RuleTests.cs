@@ -233,6 +233,23 @@ public class RuleTests : GameTest
 		Assert.Equal(1, Time.timeScale);
 	}
 
+	[Theory]
+	[InlineData(9, BlockTypes.kBlockTypeGrayStone, 1, true)]
+	[InlineData(40, BlockTypes.kBlockTypeFrozen, 3, false)]
+	public void AnItemOnAStoneOrIceFinishesAndTheLevelCanStillRunOutOfMoves(int level, BlockTypes type, int item, bool removed)
+	{
+		GameManager gm = Board(level, "NUMITEM" + item + "=1");
+		BlockController block = gm.lsBlock.Find(b => b.type == type);
+		Run("press Buttons PressedItem" + item);
+		Tap(block);
+		Run("frames 2");
+		Assert.Equal(removed, block == null);
+		if (!removed) Assert.Equal(BlockState.kStateNormal, block.state);
+		gm.movePerLevel = 0;
+		Run("frames 2");
+		Assert.NotNull(Find("panelShop"));
+	}
+
 	[Fact]
 	public void TheOtherGameDialogs()
 	{
