@@ -6,8 +6,6 @@ using UnityEngine;
 
 public static class Scenes
 {
-	static readonly string[] colourBlocks = { "OrangeBlock", "GreenBlock", "PinkBlock", "RedBlock", "YellowBlock", "PurpleBlock", "BlueBlock" };
-
 	public static void Register()
 	{
 		Engine.RegisterScene("HomeScene", Home);
@@ -19,8 +17,8 @@ public static class Scenes
 		Engine.RegisterScene("GameScene_Frozen", () => Game(false));
 		Engine.RegisterScene("GameScene_TimeWater", () => Game(true));
 		Engine.RegisterScene("ShopScene", Shop);
-		foreach (string name in colourBlocks) Block(name, -1, "Destroy", 1, "Destroy", 2, "Destroy", 4, "Destroy", 5, "Destroy", 3, "SetBlockStateNormal");
-		Block("Worm", -1, "Destroy", 1, "Destroy", 2, "Destroy", 4, "Destroy", 5, "Destroy", 3, "SetBlockStateNormal");
+		foreach (string name in new[] { "OrangeBlock", "GreenBlock", "PinkBlock", "RedBlock", "YellowBlock", "PurpleBlock", "BlueBlock", "Worm" })
+			Block(name, -1, "Destroy", 1, "Destroy", 2, "Destroy", 4, "Destroy", 5, "Destroy", 3, "SetBlockStateNormal");
 		Block("LockBlock", -1, "DestroyBlockKhoa", 1, "DestroyBlockKhoa", 2, "DestroyBlockKhoa", 3, "DestroyBlockKhoa", 4, "DestroyBlockKhoa", 5, "DestroyBlockKhoa");
 		foreach (string name in new[] { "Frozen", "HardFrozen" }) Block(name, -1, "SwitchStateBang", 1, "DestroyBlockBang", 2, "DestroyBlockBang", 4, "DestroyBlockBang", 5, "DestroyBlockBang", 3, "SetBlockStateNormal");
 		for (int i = 1; i <= 4; i++) Block("Gift" + i, 23, "Destroy", 1, "Destroy", 2, "Destroy", 3, "Destroy", 4, "Destroy", 5, "Destroy");
