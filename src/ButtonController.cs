@@ -41,8 +41,8 @@ public class ButtonController : MonoBehaviour {
 	/// another item is selected switches straight to this one.
 	/// </summary>
 	public void PressedItem1(){
-		// gameState is read once here, so changes made by the tutorial step below do not affect
-		// the later checks.
+		// gameState is read once here. The tutorial step below returns, so the later checks do not
+		// see its item selected and cancel it.
 		GameState gameState = gameManager.gameState;
 		// While a popup or tutorial is up, only the tutorial step for this item is accepted. It
 		// selects the item without checking stock and advances tutState.
@@ -59,6 +59,7 @@ public class ButtonController : MonoBehaviour {
 				gameManager.tutItem.GetComponent<Animator>().SetBool("isActive",false);
 				gameManager.SetupTutType(TutItemType.kTutTypeBua);
 				audioButton.Play ();
+				return;
 			}else{
 				return;
 			}
@@ -116,6 +117,7 @@ public class ButtonController : MonoBehaviour {
 				gameManager.tutItem.GetComponent<Animator>().SetBool("isActive",false);
 				gameManager.SetupTutType(TutItemType.kTutTypeXeng);
 				audioButton.Play ();
+				return;
 			}else{
 				return;
 			}
@@ -170,6 +172,7 @@ public class ButtonController : MonoBehaviour {
 				gameManager.tutItem.GetComponent<Animator>().SetBool("isActive",false);
 				gameManager.SetupTutType(TutItemType.kTutTypeDoiMau);
 				audioButton.Play ();
+				return;
 			}else{
 				return;
 			}
@@ -225,6 +228,7 @@ public class ButtonController : MonoBehaviour {
 				gameManager.tutItem.GetComponent<Animator>().SetBool("isActive",false);
 				gameManager.SetupTutType(TutItemType.kTutTypeBom);
 				audioButton.Play ();
+				return;
 			}else{
 				return;
 			}
@@ -279,6 +283,7 @@ public class ButtonController : MonoBehaviour {
 				gameManager.tutItem.GetComponent<Animator>().SetBool("isActive",false);
 				gameManager.SetupTutType(TutItemType.kTutTypeDuc);
 				audioButton.Play ();
+				return;
 			}else{
 				return;
 			}

@@ -234,6 +234,24 @@ public class RuleTests : GameTest
 	}
 
 	[Theory]
+	[InlineData(1, TutItemType.kTutTypeBua)]
+	[InlineData(2, TutItemType.kTutTypeXeng)]
+	[InlineData(3, TutItemType.kTutTypeDoiMau)]
+	[InlineData(4, TutItemType.kTutTypeBom)]
+	[InlineData(5, TutItemType.kTutTypeDuc)]
+	public void AnItemsTutorialStepSelectsItAndKeepsItSelected(int item, TutItemType tutType)
+	{
+		GameManager gm = Board(1);
+		gm.isSetting = true;
+		gm.tutState = 1;
+		gm.tutType = tutType;
+		Run("press Buttons PressedItem" + item);
+		Assert.Equal(TouchState.kStateTouchUseItem1 + item - 1, gm.touchState);
+		Assert.Equal(1, gm.imgItem.transform.localScale.x);
+		Assert.Equal(2, gm.tutState);
+	}
+
+	[Theory]
 	[InlineData(9, BlockTypes.kBlockTypeGrayStone, 1, true)]
 	[InlineData(40, BlockTypes.kBlockTypeFrozen, 3, false)]
 	public void AnItemOnAStoneOrIceFinishesAndTheLevelCanStillRunOutOfMoves(int level, BlockTypes type, int item, bool removed)
