@@ -57,9 +57,15 @@ public class CloudController : MonoBehaviour {
 		int LevelCurrent = PlayerPrefs.GetInt ("NEWLEVEL");
 		int unlock = PlayerPrefs.GetInt ("unlock");
 		int maxIndex = -1;
-		if (LevelCurrent >= 46) {
+		if (LevelCurrent >= 50) {
 			if (unlock == 0) {
 				maxIndex = 9;
+			} else {
+				maxIndex = 8;
+			}
+		}else if (LevelCurrent >= 46) {
+			if (unlock == 0) {
+				maxIndex = 8;
 			} else {
 				maxIndex = 7;
 			}

@@ -55,7 +55,7 @@ public class RuleTests : GameTest
 	[InlineData(6, 0, 1)]
 	[InlineData(6, 1, 0)]
 	[InlineData(23, 1, 3)]
-	[InlineData(46, 0, 10)]
+	[InlineData(46, 0, 9)]
 	[InlineData(46, 1, 8)]
 	public void CloudsGoByProgressAndTheUnlockFlag(int newLevel, int unlock, int hidden)
 	{
