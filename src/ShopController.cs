@@ -355,9 +355,9 @@ public class ShopController : MonoBehaviour {
 			}
 			#endif
 		} else {
-			lblPack1.text = "+" + lsIAP[15].Size;
-			lblPack2.text = "+" + lsIAP[16].Size;
-			lblPack3.text = "+" + lsIAP[17].Size;
+			lblCoinPack1.text = string.Empty + lsIAP[15].Cost;
+			lblCoinPack2.text = string.Empty + lsIAP[16].Cost;
+			lblCoinPack3.text = string.Empty + lsIAP[17].Cost;
 		}
 
 		iItem = 6;
