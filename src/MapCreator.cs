@@ -126,44 +126,44 @@ public class MapCreator : MonoBehaviour
                 playMode = PlayMode.kPlayClassicMode;
             }
           
-            this.CreateLevel_Recurse(level);
+            this.CreateLevel(level);
 
         }
 
         else if (level <= 19)
         {
             playMode = PlayMode.kPlayClassicMode;
-            this.CreateLevel_Recurse(level);
+            this.CreateLevel(level);
         }
 
         else if (level <= 25)
         {
             playMode = PlayMode.kPlayWormMode;
-            this.CreateLevel_Recurse(level);
+            this.CreateLevel(level);
 
         }
         else if (level <= 35)
         {
             playMode = PlayMode.kPlayTimeWaterMode;
-            this.CreateLevelTimeWater_Recurse(level,this.playMode);
+            this.CreateLevelTimeWater(level,this.playMode);
         }
 
         else if (level == 36)
         {
             playMode = PlayMode.kPlayTimeWaterMode;
-            this.CreateLevelTimeWater_Recurse(level, this.playMode);
+            this.CreateLevelTimeWater(level, this.playMode);
         }
 
         else if (level <= 45)
         {
             playMode = PlayMode.kPlayClassicMode;
-            this.CreateLevel_Recurse(level);
+            this.CreateLevel(level);
         }
 
         else 
         {
             playMode = PlayMode.kPlayClassicMode;
-            this.CreateLevel_Recurse(level);
+            this.CreateLevel(level);
         }
 
         gm = GameManager.shareManager;
@@ -500,7 +500,7 @@ public class MapCreator : MonoBehaviour
     /// Builds the time-water board from the first layout code onward. Rows grow upward from
     /// firstBlock, and each row runs rightward.
     /// </summary>
-    private void CreateLevelTimeWater_Recurse(int level, PlayMode mode)
+    private void CreateLevelTimeWater(int level, PlayMode mode)
     {
 
         // Time-water levels take the else branch: 45 visible blocks in 5 rows.
@@ -685,7 +685,7 @@ public class MapCreator : MonoBehaviour
 
                     int tempRow = lsBlock.Count / 9;
 
-                    BlockController tempBlock = null; ;
+                    BlockController tempBlock = null;
 
                     // At a row break the block goes above the first block of the previous row,
                     // which is tempRow - 1. Otherwise it goes right of the last block.
@@ -716,7 +716,7 @@ public class MapCreator : MonoBehaviour
     /// run leftward, and each new row lies below. Padding added at the end therefore fills the
     /// first cells built.
     /// </summary>
-    private void CreateLevel_Recurse(int level)
+    private void CreateLevel(int level)
     {
 
         if (this.playMode == PlayMode.kPlayClassicMode || this.playMode == PlayMode.kPlayVegetableMode || this.playMode == PlayMode.kPlayWaterMode || this.playMode == PlayMode.kPlayWormMode)
@@ -923,7 +923,7 @@ public class MapCreator : MonoBehaviour
 
                     int tempRow = lsBlock.Count / 9;
 
-                    BlockController tempBlock = null; ;
+                    BlockController tempBlock = null;
 
                     // At a row break the block goes below the previous row's first block;
                     // otherwise it goes left of the last block.
