@@ -89,11 +89,11 @@ public class EndgameController : MonoBehaviour {
 
 			int levelCompleted = PlayerPrefs.GetInt("LEVELCOMPLETED");
 
-			int previousStarHare = PlayerPrefs.GetInt("LEVEL"+levelPlay+"_STAR");
+			int previousStar = PlayerPrefs.GetInt("LEVEL"+levelPlay+"_STAR");
 
 			// This runs only when the level beats its stored star count, so replaying for fewer
 			// stars changes nothing.
-			if( wState > (WinningState)previousStarHare){
+			if( wState > (WinningState)previousStar){
 				PlayerPrefs.SetInt("LEVEL"+levelPlay+"_STAR",(int)wState);
 				PlayerPrefs.SetInt("STARPURCHASE",PlayerPrefs.GetInt("STARPURCHASE") + (int)wState );
 			}
@@ -165,7 +165,7 @@ public class EndgameController : MonoBehaviour {
 			
 			GameObject star = lsStar[i];
 			
-			Animator anim = (Animator)star.GetComponent<Animator>();
+			Animator anim = star.GetComponent<Animator>();
 			anim.SetBool("invisible",false);
 			
 			yield return new WaitForSeconds(1.0f);

@@ -73,9 +73,9 @@ public class LevelController : MonoBehaviour
 
         tLock = transform.FindChild("lock");
 
-        int tStarPlus = PlayerPrefs.GetInt("TOTALSTAR");
+        int totalStar = PlayerPrefs.GetInt("TOTALSTAR");
 
-        this.lblStarTot.text = "" + tStarPlus;
+        this.lblStarTot.text = "" + totalStar;
 
         int starRequire = 0;
 
