@@ -4,10 +4,8 @@ public class CameraWater : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		float w = 0.0f;
-		float h = 0.0f;
-		w = Screen.width;
-		h = Screen.height;
+		float w = Screen.width;
+		float h = Screen.height;
 		float ratio = w/h;
 		// Exact float matches only; for example 768x1024 gives 0.75. Any other aspect ratio keeps
 		// the camera's existing viewport.
