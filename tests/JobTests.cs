@@ -2,11 +2,11 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// One test a job (J1-J15 of the design), through the start's scenes and commands.
+// One test a job, through the start's scenes and commands.
 public class JobTests : GameTest
 {
 	[Fact]
-	public void J1_StartUpLoadsTheTablesOnceAndSetsUpFacebookAndTheStoreOnAPhone()
+	public void StartUpLoadsTheTablesOnceAndSetsUpFacebookAndTheStoreOnAPhone()
 	{
 		Restart(RuntimePlatform.Android);
 		Run("frames 2");
@@ -25,7 +25,7 @@ public class JobTests : GameTest
 	[InlineData("PressedShop", "ShopScene")]
 	[InlineData("PressedPlay", "GameScene")]
 	[InlineData("PressedBackInShop", "MenuScene")]
-	public void J2_HomeButtonsLoadTheirSceneWithTheButtonSound(string button, string scene)
+	public void HomeButtonsLoadTheirSceneWithTheButtonSound(string button, string scene)
 	{
 		AudioSource sound = Get<AudioSource>("Buttons");
 		Run("frames 1", "press Buttons " + button, "frames 1");
@@ -34,7 +34,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J3_TheMapShowsEachLevelLockedCurrentOrCompletedWithItsStars()
+	public void TheMapShowsEachLevelLockedCurrentOrCompletedWithItsStars()
 	{
 		PlayerPrefs.SetFloat("ScroolX", 10);
 		Map("LEVELCOMPLETED=3 NEWLEVEL=4 LEVEL1_STAR=3 LEVEL2_STAR=2 LEVEL3_STAR=1 TOTALSTAR=6");
@@ -52,7 +52,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J4_ALockedLevelShowsWhyAndAnOpenOneLoadsAfterTheDelay()
+	public void ALockedLevelShowsWhyAndAnOpenOneLoadsAfterTheDelay()
 	{
 		Map("NEWLEVEL=2");
 		MapController map = Get<MapController>("MapController");
@@ -68,7 +68,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J4_EscapeLeavesTheMapAndItsShopButtonOpensTheShop()
+	public void EscapeLeavesTheMapAndItsShopButtonOpensTheShop()
 	{
 		Map();
 		Run("key Escape");
@@ -80,7 +80,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J5_LoadingFillsTheBarThenLoadsTheGame()
+	public void LoadingFillsTheBarThenLoadsTheGame()
 	{
 		Map();
 		Run("press Level1 PressedLevel", "frames 33");
@@ -91,7 +91,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J6_TheBoardIsLevelOnesLayoutWithColoursPermuted()
+	public void TheBoardIsLevelOnesLayoutWithColoursPermuted()
 	{
 		GameManager gm = Board(1);
 		MapCreator creator = Object.FindObjectOfType<MapCreator>();
@@ -109,7 +109,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J7_TappingGroupsRescuesTheGiftsUntilTheWinPopup()
+	public void TappingGroupsRescuesTheGiftsUntilTheWinPopup()
 	{
 		GameManager gm = Board(1);
 		Tap(At(85, 170));
@@ -125,7 +125,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J8_AChosenItemActsOnTheTappedBlockAndOneIsSpent()
+	public void AChosenItemActsOnTheTappedBlockAndOneIsSpent()
 	{
 		GameManager gm = Board(1, "NUMITEM1=2");
 		Run("press Buttons PressedItem1");
@@ -142,7 +142,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J9_PauseStopsTimeResumeRestartsItAndQuitGoesToTheMap()
+	public void PauseStopsTimeResumeRestartsItAndQuitGoesToTheMap()
 	{
 		GameManager gm = Board(1);
 		Run("press Buttons PressedExit");
@@ -158,7 +158,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J9_TheShopOpensOverTheGameOnTheDialogsTabAndGoesAway()
+	public void TheShopOpensOverTheGameOnTheDialogsTabAndGoesAway()
 	{
 		GameManager gm = Board(1);
 		Run("press Buttons PressedItem2");
@@ -175,7 +175,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J10_AWinScoresStarsAndOpensTheNextLevel()
+	public void AWinScoresStarsAndOpensTheNextLevel()
 	{
 		GameManager gm = Board(1);
 		gm.winScore = 50;
@@ -196,7 +196,7 @@ public class JobTests : GameTest
 	[InlineData("PressedReplay", "GameScene")]
 	[InlineData("PressedHome", "MapScene")]
 	[InlineData("PressedNext", "LoadingScene")]
-	public void J11_EndOfLevelButtons(string button, string scene)
+	public void EndOfLevelButtons(string button, string scene)
 	{
 		GameManager gm = Board(1);
 		gm.numGift = 0;
@@ -207,7 +207,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J11_SharingOnAPhoneLogsInThenPostsTheScreenshot()
+	public void SharingOnAPhoneLogsInThenPostsTheScreenshot()
 	{
 		Restart(RuntimePlatform.Android);
 		Board(1).numGift = 0;
@@ -218,7 +218,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J12_TheShopShowsStarCostsAndConfirmsABuy()
+	public void TheShopShowsStarCostsAndConfirmsABuy()
 	{
 		Map();
 		Run("press MapController PressedShop", "frames 2");
@@ -239,7 +239,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J13_AnAndroidPurchaseIsAnsweredAndGrantedOnlyWhenPaid()
+	public void AnAndroidPurchaseIsAnsweredAndGrantedOnlyWhenPaid()
 	{
 		ShopFromTheMap(RuntimePlatform.Android);
 		Buy("PressedItemHammer", 1);
@@ -252,7 +252,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J14_AnIPhonePurchaseIsGrantedOnlyWhenPaid()
+	public void AnIPhonePurchaseIsGrantedOnlyWhenPaid()
 	{
 		ShopFromTheMap(RuntimePlatform.IPhonePlayer);
 		Buy("PressedItemHammer", 1);
@@ -264,7 +264,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J15_HomeSpawnsBricksAndBubbles()
+	public void HomeSpawnsBricksAndBubbles()
 	{
 		Run("frames 1");
 		GameObject brick = Find("Brick(Clone)");
@@ -276,7 +276,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J15_GameSceneEffectsAndBlockEvents()
+	public void GameSceneEffectsAndBlockEvents()
 	{
 		Board(1);
 		float angle = Find("Light").transform.rotation.z;
